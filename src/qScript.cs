@@ -1,0 +1,107 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using System;
+
+/// <summary>
+/// Level unlock quiz that needs both a product and a sum answered correctly before the timer runs
+/// out.
+/// </summary>
+public class qScript : MonoBehaviour
+{
+    bool n,n1;
+    int first,second;
+    int first1, second1;
+    int Answer;
+    int Plusanswer;
+    public GameObject mpanel;
+    public Text userText;
+    public Text userText1;
+    public Slider time;
+    public Text mText;
+    public Text pText;
+    
+    
+    // Start is called before the first frame update
+    void Start()
+    {
+        mpanel.SetActive(false);
+        time.value = time.maxValue;
+        n = true;
+        n1 = true;
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        mission();
+        mText.text = first + "  x  " + second + "  =  ?";
+        pText.text = first1 + "  +  " + second1 + "  =  ?";
+        // Recomputed every frame from the current operands, so the answers always match what is
+        // shown.
+        Answer = first * second;
+        Plusanswer = first1 + second1;
+
+        // At 4 per second a slider max of 100 gives about 24.5 seconds before the fail panel
+        // opens.
+        time.value -= Time.deltaTime * 4;
+            if (time.value < 2)
+            {
+            mpanel1();
+            }
+    }
+
+    void mission()
+    {
+        if (n == true)
+        {
+            System.Random rdn = new System.Random();
+            do
+            {
+                // Next(5, 12) with 10 and 11 rejected leaves factors 5 to 9.
+                first = rdn.Next(5,12);
+                second = rdn.Next(5,12);
+
+            } while (first == 11 || first == 10 || second == 11|| second == 10);
+            n = false;
+        }
+        if (n1 == true)
+        {
+            System.Random rdn = new System.Random();
+            // Next excludes the maximum, so both addends are 11 to 24.
+            first1 = rdn.Next(11, 25);
+            second1 = rdn.Next(11, 25);
+           
+            n1 = false;
+        }
+    }
+    
+    public void loadlevel(int sceneIndex)
+    {
+        // Both fields must parse as integers; empty text throws.
+        if (int.Parse(userText.text)==Answer && int.Parse(userText1.text) == Plusanswer)
+        { 
+        SceneManager.LoadSceneAsync(sceneIndex);
+        }
+        else
+        {
+            mpanel1();
+        }
+    }
+    
+     void mpanel1()
+    {
+        mpanel.SetActive(true);
+    }
+    /// <summary>
+    /// Retry resets the timer and draws new questions on the next mission call.
+    /// </summary>
+    public void mpanel2()
+    {
+        time.value = time.maxValue;
+        mpanel.SetActive(false);
+        n = true;
+        n1 = true;
+    }
+}
