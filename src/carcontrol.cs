@@ -178,9 +178,7 @@ public class carcontrol : MonoBehaviour
     public void containue()
     {
 
-        // Either stored answer is accepted in both modes, so the sum from the last crash also
-        // passes a fuel question.
-        if ( int.Parse(userAnswer.text)== Answer || int.Parse(userAnswer.text) == collisionScript.Instance.plusAnswer)
+        if ( int.Parse(userAnswer.text)== (switchText ? Answer : collisionScript.Instance.plusAnswer))
         {
 
             if (switchText)

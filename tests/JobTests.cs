@@ -124,6 +124,16 @@ public class JobTests
         Assert.Equal("fuel 100/100", Line("fuel"));
         Assert.Contains("\nFill RGBA(1, 0.92, 0.016, 1)\n", screen);
         Assert.Equal(0, Field("wheelRL", "brakeTorque"));
+        // Neither 0 nor a missed crash's sum passes, unless it is the product.
+        EmptyTank();
+        Answer(0);
+        Assert.Equal("lives \"x 2\"", Line("lives"));
+        Run("hit car");
+        float sum = Numbers(Line("questionText")).Sum();
+        Answer(-1);
+        factors = EmptyTank();
+        Answer(sum);
+        Assert.Equal($"lives \"x {(factors[0] * factors[1] == sum ? 2 : 1)}\"", Line("lives"));
     }
 
     [Theory]
@@ -155,6 +165,17 @@ public class JobTests
         Assert.Null(Line("question"));
         Assert.Equal("coins \"x 30\"", Line("coins"));
         Assert.Equal(0, Field("wheelFR", "brakeTorque"));
+        // Neither 0 nor a missed fuel question's product passes, unless it is the sum.
+        Run("hit car");
+        float first = Numbers(Line("questionText")).Sum();
+        Answer(0);
+        Assert.Equal($"coins \"x {30 - first}\"", Line("coins"));
+        float[] factors = EmptyTank();
+        Answer(-1);
+        Run("hit car");
+        sum = Numbers(Line("questionText")).Sum();
+        Answer(factors[0] * factors[1]);
+        Assert.Equal($"coins \"x {30 - first - (sum == factors[0] * factors[1] ? 0 : sum)}\"", Line("coins"));
     }
 
     [Theory]
