@@ -90,7 +90,7 @@ public static class Program
     /// <summary>One line for each active object on the canvas, then an empty line.</summary>
     static string Display()
     {
-        Transform[] items = GameObject.Find("Canvas")?.transform.GetComponentsInChildren<Transform>() ?? new Transform[1];
+        Transform[] items = GameObject.Find("Canvas")?.transform.GetComponentsInChildren<Transform>() ?? Array.Empty<Transform>();
         return string.Concat(items.Skip(1).Select(t => t.gameObject).Where(o => o.activeInHierarchy).Select(o => o.name
             + (o.GetComponent<Text>() is Text text ? $" \"{text.text}\"" : "")
             + (o.GetComponent<Slider>() is Slider slider ? $" {slider.value:0.##}/{slider.maxValue:0.##}" : "")
