@@ -209,6 +209,6 @@ public static class Program
         test follow = Make<test>("camera", null, -7);
         follow.camera1 = follow.transform;
         follow.cube = Make("cube").transform;
-        follow.speed = 1;
+        follow.speed = 10;
     }
 }

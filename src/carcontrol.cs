@@ -166,19 +166,14 @@ public class carcontrol : MonoBehaviour
             gameOver.SetActive(true);
         }
 
-      
-        if (Input.GetKeyDown(KeyCode.Escape))
-        {
-            Application.Quit();
-        }
     }
     /// <summary>
-    /// Called by the answer button; int.Parse throws on empty or non-numeric input.
+    /// Called by the answer button; empty or non-numeric input counts as a wrong answer.
     /// </summary>
     public void containue()
     {
 
-        if ( int.Parse(userAnswer.text)== (switchText ? Answer : collisionScript.Instance.plusAnswer))
+        if ( int.TryParse(userAnswer.text, out int typed) && typed == (switchText ? Answer : collisionScript.Instance.plusAnswer))
         {
 
             if (switchText)
@@ -236,6 +231,10 @@ public class carcontrol : MonoBehaviour
         // it.
         Vector3 positionChange = new Vector3(0f, 7.28f, -6.66f);
         cameraV.transform.position = charater.position + positionChange;
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            Application.Quit();
+        }
 
     }
     /// <summary>

@@ -79,8 +79,7 @@ public class qScript : MonoBehaviour
     
     public void loadlevel(int sceneIndex)
     {
-        // Both fields must parse as integers; empty text throws.
-        if (int.Parse(userText.text)==Answer && int.Parse(userText1.text) == Plusanswer)
+        if (int.TryParse(userText.text, out int product) && product == Answer && int.TryParse(userText1.text, out int sum) && sum == Plusanswer)
         { 
         SceneManager.LoadSceneAsync(sceneIndex);
         }

@@ -14,8 +14,7 @@ public class test : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Movement is scaled per frame rather than by deltaTime, so speed depends on frame rate.
-        float vertical = Input.GetAxis("Vertical") * speed ;
+        float vertical = Input.GetAxis("Vertical") * speed * Time.deltaTime;
         cube.Translate(Vector3.forward *vertical);
         
     }

@@ -287,7 +287,7 @@ public class JobTests
         Program.Start();
         Run("click menu loadlevel 3", "axis Vertical 1", "wait 1");
         float[] camera = Numbers(Run("show camera")), cube = Numbers(Run("show cube"));
-        Assert.Equal(new float[] { 0, 0, 52 }, cube[..3]);
+        Assert.Equal(new float[] { 0, 0, 10.4f }, cube[..3]);
         Assert.Equal(new float[] { 0, 0 }, camera[..2]);
         Assert.InRange(camera[2], -6, cube[2] - 8);
     }
