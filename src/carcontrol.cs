@@ -30,12 +30,12 @@ public class carcontrol : MonoBehaviour
     public bool switchText;
     public Toggle buttoN;
     public GameObject buttons;
-    int lifen;
+    int lives;
     int first;
     int second;
     int Answer;
     int arrayint;
-   bool n;
+   bool newQuestion;
     /// <summary>
     /// Set in Start, so other scripts reading Instance during their own Awake get null.
     /// </summary>
@@ -66,9 +66,9 @@ public class carcontrol : MonoBehaviour
         time.value = time.maxValue;
         panel.SetActive(false);
         flaseText.GetComponent<Text>().text = "";
-        lifen = 3;
-        life.text = lifen.ToString();
-        n = true;
+        lives = 3;
+        life.text = lives.ToString();
+        newQuestion = true;
         pause.SetActive(true);
         buttoN.isOn = true;
 
@@ -84,7 +84,7 @@ public class carcontrol : MonoBehaviour
     {
         buttons.SetActive(buttoN.isOn); 
         currencyText.text = "x " + currency;
-        life.text = "x " + lifen;
+        life.text = "x " + lives;
         driving();
         // Reads collisionScript.Instance every physics step, so a collisionScript must have run
         // Start first or this throws.
@@ -110,9 +110,9 @@ public class carcontrol : MonoBehaviour
             rl.motorTorque = 0;
             fr.motorTorque = 0;
             fl.motorTorque = 0;
-            // n ensures one question per empty tank; without it a new pair would be drawn every
-            // physics step.
-            if (n)
+            // newQuestion ensures one question per empty tank; without it a new pair would be drawn
+            // every physics step.
+            if (newQuestion)
             {
                 System.Random rdn = new System.Random();
                 // Next(2, 12) gives 2 to 11; rejecting 10 and 11 leaves factors 2 to 9, so answers
@@ -123,7 +123,7 @@ public class carcontrol : MonoBehaviour
                     second = rdn.Next(2, 12);
 
                 } while (first == 11 || first == 10 || second == 11 || second == 10);
-                n = false;
+                newQuestion = false;
             }
             mathsTest.text = "Fuel cost : "+ first + " x "+ second+" =";
             panel.SetActive(true);
@@ -161,7 +161,7 @@ public class carcontrol : MonoBehaviour
             falseState();
         }
         // Only shows the game-over panel; the car keeps running underneath.
-        if (lifen <1 || currency <1)
+        if (lives <1 || currency <1)
         {
             gameOver.SetActive(true);
         }
@@ -189,7 +189,7 @@ public class carcontrol : MonoBehaviour
                 rl.brakeTorque = 0;
                 fr.brakeTorque = 0;
                 fl.brakeTorque = 0;
-                n = true;
+                newQuestion = true;
 
 
             }
@@ -255,13 +255,13 @@ public class carcontrol : MonoBehaviour
             text.GetComponent<Text>().text = "the answer of " + first + " x " + second + " is " + Answer ;
             Destroy(text, 2f);
 
-            lifen--;
+            lives--;
             
             rr.brakeTorque = 0;
             rl.brakeTorque = 0;
             fr.brakeTorque = 0;
             fl.brakeTorque = 0;
-            n = true;
+            newQuestion = true;
 
         }
         else
