@@ -9,11 +9,11 @@ using System;
 /// </summary>
 public class qScript : MonoBehaviour
 {
-    bool n,n1;
+    bool newProduct, newSum;
     int first,second;
     int first1, second1;
     int Answer;
-    int Plusanswer;
+    int plusAnswer;
     public GameObject mpanel;
     public Text userText;
     public Text userText1;
@@ -27,8 +27,8 @@ public class qScript : MonoBehaviour
     {
         mpanel.SetActive(false);
         time.value = time.maxValue;
-        n = true;
-        n1 = true;
+        newProduct = true;
+        newSum = true;
 
     }
 
@@ -41,7 +41,7 @@ public class qScript : MonoBehaviour
         // Recomputed every frame from the current operands, so the answers always match what is
         // shown.
         Answer = first * second;
-        Plusanswer = first1 + second1;
+        plusAnswer = first1 + second1;
 
         // At 4 per second a slider max of 100 gives about 24.5 seconds before the fail panel
         // opens.
@@ -54,7 +54,7 @@ public class qScript : MonoBehaviour
 
     void mission()
     {
-        if (n == true)
+        if (newProduct == true)
         {
             System.Random rdn = new System.Random();
             do
@@ -64,22 +64,22 @@ public class qScript : MonoBehaviour
                 second = rdn.Next(5,12);
 
             } while (first == 11 || first == 10 || second == 11|| second == 10);
-            n = false;
+            newProduct = false;
         }
-        if (n1 == true)
+        if (newSum == true)
         {
             System.Random rdn = new System.Random();
             // Next excludes the maximum, so both addends are 11 to 24.
             first1 = rdn.Next(11, 25);
             second1 = rdn.Next(11, 25);
            
-            n1 = false;
+            newSum = false;
         }
     }
     
     public void loadlevel(int sceneIndex)
     {
-        if (int.TryParse(userText.text, out int product) && product == Answer && int.TryParse(userText1.text, out int sum) && sum == Plusanswer)
+        if (int.TryParse(userText.text, out int product) && product == Answer && int.TryParse(userText1.text, out int sum) && sum == plusAnswer)
         { 
         SceneManager.LoadSceneAsync(sceneIndex);
         }
@@ -100,7 +100,7 @@ public class qScript : MonoBehaviour
     {
         time.value = time.maxValue;
         mpanel.SetActive(false);
-        n = true;
-        n1 = true;
+        newProduct = true;
+        newSum = true;
     }
 }
