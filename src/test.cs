@@ -20,10 +20,9 @@ public class test : MonoBehaviour
     }
     void LateUpdate()
     {
-        Vector3 cameraZ = camera1.position;
         Vector3 cubeZ = new Vector3(camera1.position.x, camera1.position.y, cube.position.z - 7);
         // Only z follows the cube, staying 7 behind; lerping by deltaTime gives smooth, lagging
         // catch-up.
-        camera1.position = Vector3.Lerp(cameraZ, cubeZ, Time.deltaTime);
+        camera1.position = Vector3.Lerp(camera1.position, cubeZ, Time.deltaTime);
     }
 }

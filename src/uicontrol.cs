@@ -10,14 +10,12 @@ public class uicontrol : MonoBehaviour
     {
     // The starting distance becomes the slider maximum, so the bar shrinks toward zero as the goal
     // gets closer.
-    float distanceA = Vector3.Distance(charater.position, target.position);
-    distance.maxValue = distanceA;
+    distance.maxValue = Vector3.Distance(charater.position, target.position);
 
     }
 
     void Update()
     {
-        float distanceA = Vector3.Distance(charater.position, target.position);
-        distance.value = distanceA;
+        distance.value = Vector3.Distance(charater.position, target.position);
     }
 }
